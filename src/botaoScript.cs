@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class botaoScript : MonoBehaviour
+{
+    public string descricao;
+    public string nome;
+
+
+}
