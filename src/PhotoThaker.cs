@@ -97,7 +97,7 @@ public class PhotoThaker : MonoBehaviour
     }
     public void CaptureScreenshot()
     {
-       
+        captureScreenshot = true;
     }
 
     /// <summary>
@@ -255,6 +255,7 @@ public class PhotoThaker : MonoBehaviour
                 camera.Render();
                 RenderTexture.active = renderTexture;
                 screenShot.ReadPixels(rect, 0, 0);
+                galeriaJornais.alteraImagem(screenShot);
                 camera.targetTexture = null;
                 RenderTexture.active = null;
                

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AppearText : MonoBehaviour
+{
+    public bool appearText;
+    public string text;
+}
