@@ -322,9 +322,9 @@ public class Cena
         }
         for (int i = 0; i < vezes + espera && !Host.quit; i++)
         {
-            foreach (Action acao in i < vezes ? entrada : new List<Action>())
+            if (i < vezes)
             {
-                acao();
+                entrada.ForEach(acao => acao());
             }
             Host.Frame(Passo);
         }

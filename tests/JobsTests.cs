@@ -35,7 +35,9 @@ public class JobsTests
     [Fact]
     public void Walk_moves_along_the_facing_at_speed_and_height_six()
     {
-        Cena cena = Jogar("x=9", "w");
+        Cena cena = Jogar("x=9");
+        cena.player.transform.position = new Vector3(0f, 9f, 0f);
+        cena.Jogar("w");
         Assert.Equal(1f, cena.player.transform.position.x, 3);
         Assert.Equal(6f, cena.player.transform.position.y);
         Assert.True(cena.movimento.isWalking);

@@ -110,7 +110,7 @@ namespace UnityEngine
         }
 
         /// <summary>An exception in one callback is logged and the frame goes on.</summary>
-        public static void Guard(Action action)
+        internal static void Guard(Action action)
         {
             try
             {
