@@ -384,7 +384,7 @@ namespace UnityEngine
 
     public enum CursorLockMode
     {
-        None, Locked, Confined
+        None, Locked
     }
 
     public static class Cursor
