@@ -71,6 +71,7 @@ public class PauseMenu : MonoBehaviour {
 
     public void ExitGame ()
     {
+        Resume();
         SceneManager.LoadScene("Menu");
     }
 }

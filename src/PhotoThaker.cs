@@ -228,9 +228,9 @@ public class PhotoThaker : MonoBehaviour
         if (Physics.Raycast(ray, out hitInfo, 5f))
         {
          
-            // |= latches the click. A click made while the camera is down stays set and fires on
-            // the first frame the camera is up and the ray hits.
-            captureScreenshot |= Input.GetMouseButtonDown(0);
+            // |= latches a click made with the camera up, or a CaptureScreenshot call, until the
+            // camera is up and the ray hits.
+            captureScreenshot |= Input.GetMouseButtonDown(0) && onCamera;
             if (captureScreenshot && onCamera == true || captureVideo == true)
             {
                 captureScreenshot = false;
@@ -258,13 +258,20 @@ public class PhotoThaker : MonoBehaviour
                 galeriaJornais.alteraImagem(screenShot);
                 camera.targetTexture = null;
                 RenderTexture.active = null;
-               
+                if (hideGameObject != null)
+                {
+                    hideGameObject.SetActive(true);
+                }
 
 
 
 
-                // The hit collider's object must carry Object. Its Tipo chooses which sprite is
-                // replaced, and trocaFoto later copies that sprite to the gallery button.
+                // Only a hit object that carries Object gets a sprite. Its Tipo chooses which sprite
+                // is replaced, and trocaFoto later copies that sprite to the gallery button.
+                if (hitInfo.collider.gameObject.GetComponent<Object>() == null)
+                {
+                    return;
+                }
                 switch (hitInfo.collider.gameObject.GetComponent<Object>().Tipo)
                 {
                     case Object.tipo.Maleta:

@@ -114,9 +114,9 @@ public class PlayerInteract : MonoBehaviour
                 imagem.color = new Color32(255, 255, 255, 100);
             }
         }
-        // Runs after the object handling, so hovering anything without AppearText clears the text
-        // and colour set above, descricao included.
-        if (appearText == null)
+        // Clears the text and colour only when neither an Object nor an AppearText is hovered, so
+        // descricao and the green crosshair set above stay.
+        if (appearText == null && OverObject == null)
         {
             TextoInteragir.text = "";
             imagem.color = new Color32(255, 255, 255, 100);

@@ -54,7 +54,6 @@ public class PlayerView : MonoBehaviour
 
             transform.localRotation = Quaternion.Euler(xRotation, 0f, 0f);
 
-            PlayerBody.Rotate(Vector3.up * mouseX);
 
             if (character.onCamera == true)
             {

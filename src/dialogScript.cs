@@ -44,14 +44,14 @@ public class dialogScript : MonoBehaviour
         {
             P_Mov.canwalk = false;
             P_View.canLook = false;
-            parar = false;
+            pararF = false;
         }
 
         if (dialogoAtivadoFantasmas.dialogo == false && pararF == false)
         {
             P_Mov.canwalk = true;
             P_View.canLook = true;
-            parar = true;
+            pararF = true;
         }
     }
 }

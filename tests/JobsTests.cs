@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test builds Game's scene afresh and plays it with the words a player types. Turning: x=9 is
+/// Each test builds Game's scene afresh and plays it with the words a player types. Turning: x=18 is
 /// 90 degrees; the camera to pick up stands ahead, the Maleta at 90, the ghost of the present at 45,
 /// the FirstCubo at 135, the Arvore at 180, the end at 225, the past ghost at 315, the Relogio at 270.
 /// </summary>
@@ -35,7 +35,7 @@ public class JobsTests
     [Fact]
     public void Walk_moves_along_the_facing_at_speed_and_height_six()
     {
-        Cena cena = Jogar("x=9");
+        Cena cena = Jogar("x=18");
         cena.player.transform.position = new Vector3(0f, 9f, 0f);
         cena.Jogar("w");
         Assert.Equal(1f, cena.player.transform.position.x, 3);
@@ -48,7 +48,7 @@ public class JobsTests
     [Fact]
     public void Look_turns_body_pitches_camera_clamped_and_zooms_only_raised()
     {
-        Cena cena = ComCamera("x=9 y=-40");
+        Cena cena = ComCamera("x=18 y=-40");
         Assert.Equal(90f, cena.player.transform.eulerAngles.y, 3);
         Assert.Equal(90f, cena.mainCamera.transform.localRotation.eulerAngles.x);
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
@@ -127,7 +127,7 @@ public class JobsTests
     [Fact]
     public void Take_a_photo_fills_the_gallery_button_and_the_newspaper()
     {
-        Cena cena = ComCamera("x=9", "rdown");
+        Cena cena = ComCamera("x=18", "rdown");
         cena.photo.CaptureScreenshot();
         cena.Jogar("");
         Sprite pedida = cena.photo.MaletaSprite;
@@ -139,12 +139,16 @@ public class JobsTests
         Assert.NotSame(pedida, cena.photo.MaletaSprite);
         Assert.Same(cena.photo.MaletaSprite, FotoDe(cena.maleta));
         Assert.Same(cena.photo.screenShot, cena.jornais.botao_1.GetComponent<RawImage>().texture);
+        cena.Jogar("x=-9");
+        cena.Jogar("w repeat=3");
+        cena.Jogar("click");
+        Assert.DoesNotContain(Host.log, linha => linha.StartsWith("NullReferenceException"));
     }
 
     [Fact]
     public void Reveal_the_past_in_mode_two()
     {
-        Cena cena = ComCamera("x=18", "rdown", "2", "click");
+        Cena cena = ComCamera("x=36", "rdown", "2", "click");
         Assert.Equal(0, cena.arvore.gameObject.layer);
         Assert.False(cena.arvore.reveal);
         Assert.NotNull(FotoDe(cena.arvore));
@@ -157,14 +161,17 @@ public class JobsTests
         Cena cena = Jogar();
         Assert.Equal("Pegar a câmera [E]", cena.texto.text);
         Assert.Equal(new Color32(255, 255, 255, 100), cena.mira.color);
-        cena.Jogar("x=9");
+        cena.Jogar("x=18");
+        Assert.Equal(new Color32(0, 255, 0, 100), cena.mira.color);
+        Object.Destroy(cena.maleta.GetComponent<AppearText>());
+        cena.Jogar("");
         Assert.Equal(new Color32(0, 255, 0, 100), cena.mira.color);
     }
 
     [Fact]
     public void Ghost_of_the_present_talks_on_E()
     {
-        Cena cena = ComCamera("x=4.5", "rdown", "e");
+        Cena cena = ComCamera("x=9", "rdown", "e");
         Assert.True(cena.dialogoFantasmas.dialogo);
         Assert.True(Tocou("FantasmaPresente"));
     }
@@ -220,7 +227,7 @@ public class JobsTests
         Cena cena = ComCamera("tab", "ui=Sacola");
         Assert.Equal("", cena.nome.text);
         cena.Jogar("esc");
-        cena.Jogar("x=9");
+        cena.Jogar("x=18");
         cena.Jogar("rdown");
         cena.Jogar("click");
         cena.Jogar("rup");
@@ -246,15 +253,17 @@ public class JobsTests
         cena.Jogar("esc");
         cena.Jogar("ui=Exit");
         Assert.Equal("Menu", SceneManager.loadedScene);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(PauseMenu.GamePaused);
     }
 
     [Fact]
     public void Door_falls_to_E_after_the_cube_is_revealed_and_opens_for_the_past_ghost()
     {
-        Cena cena = ComCamera("x=13.5", "rdown", "2", "click", "e");
+        Cena cena = ComCamera("x=27", "rdown", "2", "click", "e");
         Assert.Equal("InteractObjectPlus", cena.firstCubo.tag);
         Assert.True(cena.porta1 == null);
-        cena.Jogar("x=-18");
+        cena.Jogar("x=-36");
         cena.Jogar("e");
         Assert.False(cena.porta2.activeSelf);
     }
@@ -262,7 +271,7 @@ public class JobsTests
     [Fact]
     public void End_screen_on_entering_its_trigger()
     {
-        Cena cena = Jogar("x=-13.5", "w repeat=13");
+        Cena cena = Jogar("x=-27", "w repeat=13");
         Assert.True(cena.final.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(PauseMenu.GamePaused);
@@ -274,7 +283,7 @@ public class JobsTests
     [Fact]
     public void Look_logger_logs_an_InteractObject()
     {
-        Jogar("x=9");
+        Jogar("x=18");
         Assert.Contains("tua mae", Host.log);
     }
 
@@ -291,7 +300,7 @@ public class JobsTests
     public void Camera_mode_shows_ghost_colliders_and_hover_text_by_layer()
     {
         Collider Colisor(Fastasma_Script fantasma) => fantasma.GetComponent<Collider>();
-        Cena cena = ComCamera("x=4.5");
+        Cena cena = ComCamera("x=9");
         Assert.False(Colisor(cena.fantasmaPresente).enabled);
         cena.Jogar("rdown");
         cena.Jogar("");
@@ -303,12 +312,12 @@ public class JobsTests
         Assert.False(Colisor(cena.fantasmaPresente).enabled);
         Assert.True(Colisor(cena.fantasmaPassado).enabled);
         Assert.Equal("", cena.texto.text);
-        cena.Jogar("x=-13.5");
+        cena.Jogar("x=-27");
         Assert.Equal("Um relógio parado", cena.texto.text);
         cena.Jogar("1");
         cena.Jogar("");
         Assert.Equal("", cena.texto.text);
-        cena.Jogar("x=18");
+        cena.Jogar("x=36");
         Assert.Equal("", cena.texto.text);
         cena.Jogar("rup");
         cena.Jogar("");
@@ -318,13 +327,13 @@ public class JobsTests
     [Fact]
     public void Photo_and_reveal_fire_only_raised_in_their_own_mode()
     {
-        Cena cena = ComCamera("x=9", "rdown", "2", "click");
+        Cena cena = ComCamera("x=18", "rdown", "2", "click");
         Assert.Null(FotoDe(cena.maleta));
-        cena.Jogar("x=-18");
+        cena.Jogar("x=-36");
         cena.Jogar("1");
         cena.Jogar("click");
         Assert.Null(FotoDe(cena.relogio));
-        cena.Jogar("x=-9");
+        cena.Jogar("x=-18");
         cena.Jogar("click");
         Assert.True(cena.arvore.reveal);
         cena.Jogar("2");
@@ -349,7 +358,7 @@ public class JobsTests
     [Fact]
     public void Door_stays_until_its_cube_is_on_layer_zero()
     {
-        Cena cena = ComCamera("x=13.5", "e");
+        Cena cena = ComCamera("x=27", "e");
         Assert.True(cena.porta1.activeSelf);
         Assert.NotEqual("InteractObjectPlus", cena.firstCubo.tag);
     }
@@ -371,19 +380,19 @@ public class JobsTests
     [Fact]
     public void Walking_and_looking_stop_while_a_dialogue_is_open()
     {
-        Cena cena = Jogar("e", "", "w x=9");
+        Cena cena = Jogar("e", "", "w x=18");
         Assert.Equal(0f, cena.player.transform.position.x);
         Assert.Equal(0f, cena.player.transform.eulerAngles.y);
         cena.Jogar("wait=20");
         cena.Jogar("space");
         cena.Jogar("wait=20");
         cena.Jogar("space");
-        cena.Jogar("x=4.5");
+        cena.Jogar("x=9");
         Assert.Equal(45f, cena.player.transform.eulerAngles.y, 3);
         cena.Jogar("rdown");
         cena.Jogar("e");
         cena.Jogar("");
-        cena.Jogar("x=9 d");
+        cena.Jogar("x=18 d");
         Assert.Equal(45f, cena.player.transform.eulerAngles.y, 3);
         Assert.False(cena.movimento.isWalking);
         cena.Jogar("wait=10");
