@@ -268,11 +268,12 @@ public class PhotoThaker : MonoBehaviour
 
                 // Only a hit object that carries Object gets a sprite. Its Tipo chooses which sprite
                 // is replaced, and trocaFoto later copies that sprite to the gallery button.
-                if (hitInfo.collider.gameObject.GetComponent<Object>() == null)
+                Object objetoFotografado = hitInfo.collider.gameObject.GetComponent<Object>();
+                if (objetoFotografado == null)
                 {
                     return;
                 }
-                switch (hitInfo.collider.gameObject.GetComponent<Object>().Tipo)
+                switch (objetoFotografado.Tipo)
                 {
                     case Object.tipo.Maleta:
                         {
