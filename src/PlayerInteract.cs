@@ -25,7 +25,6 @@ public class PlayerInteract : MonoBehaviour
         Ray raio = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit olhar;
         Object OverObject = null;
-        Object TakePhotoObject = null;
 
 
 
@@ -39,7 +38,6 @@ public class PlayerInteract : MonoBehaviour
         if (Physics.Raycast(raio, out olhar, 10f))
         {
             OverObject = olhar.transform.GetComponent<Object>();
-            TakePhotoObject = olhar.transform.GetComponent<Object>();
             appearText = olhar.transform.GetComponent<AppearText>();
             fantasma = olhar.transform.GetComponent<Fastasma_Script>();
             // Cleared for anything not tagged Objeto. Blocks below may fill it again this frame.
