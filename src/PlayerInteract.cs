@@ -112,13 +112,6 @@ public class PlayerInteract : MonoBehaviour
                 imagem.color = new Color32(255, 255, 255, 100);
             }
         }
-        // Clears the text and colour only when neither an Object nor an AppearText is hovered, so
-        // descricao and the green crosshair set above stay.
-        if (appearText == null && OverObject == null)
-        {
-            TextoInteragir.text = "";
-            imagem.color = new Color32(255, 255, 255, 100);
-        }
         if (selecionado)
         {
             imagem.color = new Color32(255, 255, 255, 100);
